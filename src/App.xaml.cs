@@ -1,0 +1,10 @@
+using System.Windows;
+
+namespace HashTools {
+    /// <summary>
+    /// App.xaml 的交互逻辑
+    /// </summary>
+    public partial class App : Application {
+
+    }
+}
