@@ -47,10 +47,8 @@ namespace HashTools {
         /// </summary>
         private string GetTextHash(HashAlgorithm ths) {
 
-            // Encoding.Default is the system ANSI code page, so the same text can give a different
-            // hash on a machine with another code page. Characters the code page cannot represent
-            // are replaced before hashing.
-            byte[] bytHandle = System.Text.Encoding.Default.GetBytes(TextInput.Text);
+            // UTF-8 represents every character, so the same text gives the same hash on any machine.
+            byte[] bytHandle = System.Text.Encoding.UTF8.GetBytes(TextInput.Text);
 
             byte[] bytValue = ths.ComputeHash(bytHandle);
 
@@ -74,7 +72,7 @@ namespace HashTools {
         private string GetFileHash(HashAlgorithm fhs) {
 
             // Opening the file can throw, for example when it was deleted or locked after being
-            // picked. Nothing here catches that.
+            // picked. CheckHash_Click catches that and reports it in the box.
             using (FileStream fs = new FileStream(FileFullName, FileMode.Open, FileAccess.Read)) {
 
                 byte[] bytValue = fhs.ComputeHash(fs);
@@ -310,51 +308,59 @@ namespace HashTools {
 
                 } else {
 
-                    TmpText = null;
+                    try {
 
-                    TmpText = string.Format("文件名：{0}", FileFullName) + string.Format("\r\n修改日期：{0}", FileDate) + string.Format("\r\n文件大小：{0} 字节", FileSize);
+                        TmpText = null;
 
-                    if (GetMD5.IsChecked == true) {
+                        TmpText = string.Format("文件名：{0}", FileFullName) + string.Format("\r\n修改日期：{0}", FileDate) + string.Format("\r\n文件大小：{0} 字节", FileSize);
 
-                        var Md5 = MD5.Create();
+                        if (GetMD5.IsChecked == true) {
 
-                        TmpText += string.Format("\r\nMD5：{0}", GetFileHash(Md5));
+                            var Md5 = MD5.Create();
+
+                            TmpText += string.Format("\r\nMD5：{0}", GetFileHash(Md5));
+
+                        }
+
+                        if (GetSHA1.IsChecked == true) {
+
+                            var Sha1 = SHA1.Create();
+
+                            TmpText += string.Format("\r\nSHA-1：{0}", GetFileHash(Sha1));
+
+                        }
+
+                        if (GetSHA256.IsChecked == true) {
+
+                            var Sha256 = SHA256.Create();
+
+                            TmpText += string.Format("\r\nSHA-256：{0}", GetFileHash(Sha256));
+
+                        }
+
+                        if (GetSHA384.IsChecked == true) {
+
+                            var sha384 = SHA384.Create();
+
+                            TmpText += string.Format("\r\nSHA-384：{0}", GetFileHash(sha384));
+
+                        }
+
+                        if (GetSHA512.IsChecked == true) {
+
+                            var Sha512 = SHA512.Create();
+
+                            TmpText += string.Format("\r\nSHA-512：{0}", GetFileHash(Sha512));
+
+                        }
+
+                        TextInput.Text = TmpText;
+
+                    } catch {
+
+                        TextInput.Text = "您选择的文件无法读取，请拖拽或选择一个有效文件";
 
                     }
-
-                    if (GetSHA1.IsChecked == true) {
-
-                        var Sha1 = SHA1.Create();
-
-                        TmpText += string.Format("\r\nSHA-1：{0}", GetFileHash(Sha1));
-
-                    }
-
-                    if (GetSHA256.IsChecked == true) {
-
-                        var Sha256 = SHA256.Create();
-
-                        TmpText += string.Format("\r\nSHA-256：{0}", GetFileHash(Sha256));
-
-                    }
-
-                    if (GetSHA384.IsChecked == true) {
-
-                        var sha384 = SHA384.Create();
-
-                        TmpText += string.Format("\r\nSHA-384：{0}", GetFileHash(sha384));
-
-                    }
-
-                    if (GetSHA512.IsChecked == true) {
-
-                        var Sha512 = SHA512.Create();
-
-                        TmpText += string.Format("\r\nSHA-512：{0}", GetFileHash(Sha512));
-
-                    }
-
-                    TextInput.Text = TmpText;
 
                 }
 
