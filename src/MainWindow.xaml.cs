@@ -16,7 +16,7 @@ namespace HashTools {
         /// gives lower-case, so 0x0A becomes "0A" or "0a". UpperOrLower_Click toggles only these
         /// two values.
         /// </summary>
-        public static string IsUpperOrLower = "X2";
+        public static string HexFormat = "X2";
 
         /// <summary>
         /// Scratch buffer for the report that CheckHash_Click builds; each click starts it over, so
@@ -58,7 +58,7 @@ namespace HashTools {
 
                 // Each byte always yields two characters, so an MD5 result is 32 hex digits and
                 // SHA-512 is 128.
-                HashValue += bytValue[i].ToString(string.Format("{0}", IsUpperOrLower));
+                HashValue += bytValue[i].ToString(HexFormat);
 
             }
 
@@ -83,7 +83,7 @@ namespace HashTools {
 
                 for (int i = 0; i < bytValue.Length; i++) {
 
-                    HashValue += bytValue[i].ToString(string.Format("{0}", IsUpperOrLower));
+                    HashValue += bytValue[i].ToString(HexFormat);
 
                 }
 
@@ -111,15 +111,15 @@ namespace HashTools {
         /// </summary>       
         private void UpperOrLower_Click(object sender, RoutedEventArgs e) {
 
-            if (IsUpperOrLower == "X2") {
+            if (HexFormat == "X2") {
 
-                IsUpperOrLower = "x2";
+                HexFormat = "x2";
 
                 UpperOrLower.Content = "小写显示";
 
             } else {
 
-                IsUpperOrLower = "X2";
+                HexFormat = "X2";
 
                 UpperOrLower.Content = "大写显示";
 
