@@ -48,7 +48,7 @@ namespace HashTools {
         private string GetTextHash(HashAlgorithm ths) {
 
             // UTF-8 represents every character, so the same text gives the same hash on any machine.
-            byte[] bytHandle = System.Text.Encoding.UTF8.GetBytes(TextInput.Text);
+            byte[] bytHandle = Encoding.UTF8.GetBytes(TextInput.Text);
 
             byte[] bytValue = ths.ComputeHash(bytHandle);
 
@@ -171,7 +171,7 @@ namespace HashTools {
                 string[] PathName = e.Data.GetData(DataFormats.FileDrop) as string[];
 
                 // When several files are dropped, only the first one is used.
-                FileFullName = PathName.GetValue(0).ToString();
+                FileFullName = PathName[0];
 
                 FileInfo FileDetails = new FileInfo(FileFullName);
 
@@ -250,8 +250,6 @@ namespace HashTools {
             // Any caption other than "加密" is treated as file mode.
             if (CheckHash.Content.ToString() == "加密") {
 
-                TmpText = null;
-
                 TmpText = "原文本：\r\n" + TextInput.Text + "\r\n\r\n加密后：";
 
                 if (GetMD5.IsChecked == true) {
@@ -309,8 +307,6 @@ namespace HashTools {
                 } else {
 
                     try {
-
-                        TmpText = null;
 
                         TmpText = string.Format("文件名：{0}", FileFullName) + string.Format("\r\n修改日期：{0}", FileDate) + string.Format("\r\n文件大小：{0} 字节", FileSize);
 
