@@ -336,9 +336,9 @@ namespace HashTools {
 
                         if (GetSHA384.IsChecked == true) {
 
-                            var sha384 = SHA384.Create();
+                            var Sha384 = SHA384.Create();
 
-                            TmpText += string.Format("\r\nSHA-384：{0}", GetFileHash(sha384));
+                            TmpText += string.Format("\r\nSHA-384：{0}", GetFileHash(Sha384));
 
                         }
 
@@ -364,7 +364,7 @@ namespace HashTools {
 
         }
 
-        #endregion.
+        #endregion
 
     }
 
